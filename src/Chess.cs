@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Obstacle model that is smashed only when the ball hits it with protection active, and can pulse
+/// to the beat.
+/// </summary>
+public class Chess : ModelObject
+{
+
+    private void OnCollisionEnter(Collision col)
+    {
+        if (col.transform.tag == "Ball" && col.transform.GetComponent<Ball>().GetNoDeathTime() > 0)
+        {
+            m_HitObject.CreateHideEffect();
+
+            m_HitObject.Hide();
+        }
+    }
+
+    public override void UpdateSample()
+    {
+        base.UpdateSample();
+
+        UpdateScale();
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Hidden when it passes the AfterTrigger, freeing it for reuse.
+/// </summary>
+public class ChessObject : HitObject
+{
+
+    public override void Show()
+    {
+        base.Show();
+    }
+
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.tag == "AfterTrigger")
+        {
+            Hide();
+        }
+    }
+}

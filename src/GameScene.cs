@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameScene : MonoBehaviour {
+	
+	void Awake()
+    {
+    }
+}
