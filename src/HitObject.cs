@@ -26,5 +26,7 @@ public class HitObject : MonoBehaviour
 
     public void CreateHideEffect()
     {
+        var effect = Instantiate(m_HideEffect, transform.parent);
+        effect.transform.position = transform.position;
     }
 }

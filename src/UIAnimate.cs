@@ -11,10 +11,6 @@ public class UIAnimate : MonoBehaviour {
 
     public void ShowJellyAnimate()
     {
-        // The scale is read again on each call, so a call made during a running jelly uses the
-        // squashed scale as its base.
-        m_Scale = transform.localScale;
-
         // Alternates squash and stretch with smaller swings over 1.05 seconds, then returns to the
         // base scale.
         DG.Tweening.Sequence s = DOTween.Sequence();

@@ -27,6 +27,7 @@ public class UILoading : MonoBehaviour
         if (m_UILoading == null)
         {
             m_UILoading = this;
+            DontDestroyOnLoad(gameObject);
         }
         else if (m_UILoading != this)
         {

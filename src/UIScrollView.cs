@@ -59,8 +59,8 @@ public class UIScrollView : MonoBehaviour
             }
             item.localScale = new Vector3(scale, scale, scale);
 
-            // Alpha uses the same falloff as scale, starting from m_MaxScale, not m_MaxAlpha.
-            float alpha = m_MaxScale - Mathf.Abs(transform.InverseTransformPoint(item.parent.TransformPoint(item.localPosition)).x) * m_Ratio;
+            // Alpha uses the same falloff as scale, starting from m_MaxAlpha.
+            float alpha = m_MaxAlpha - Mathf.Abs(transform.InverseTransformPoint(item.parent.TransformPoint(item.localPosition)).x) * m_Ratio;
             if (alpha <= m_MinAlpha)
             {
                 alpha = m_MinAlpha;
