@@ -58,15 +58,17 @@ namespace UnityEngine
             {
                 if (body.isKinematic) continue;
                 if (body.useGravity) body.velocity.y -= 9.81f * dt;
+                BoxCollider own = body.GetComponent<BoxCollider>();
+                float centre = own == null ? 0 : own.Center.y;
                 body.transform.position = body.transform.position + body.velocity * dt;
                 Vector3 turn = body.transform.localEulerAngles + body.angularVelocity * (dt * Mathf.Rad2Deg);
                 body.transform.localEulerAngles = new Vector3(turn.x % 360, turn.y % 360, turn.z % 360);
-                // A falling body is set on the top of a static solid box that it overlaps below its centre.
-                BoxCollider own = body.GetComponent<BoxCollider>();
+                // A falling body is set on the top of a static solid box that it overlaps below its
+                // centre, as it stood before this step.
                 if (own == null || own.isTrigger || body.velocity.y > 0) continue;
                 float top = float.MinValue;
                 for (int i = 0; i < cols.Count; i++)
-                    if (owner[i] == null && !cols[i].isTrigger && Overlap(own, cols[i]) && cols[i].Top <= own.Center.y + 1e-4f)
+                    if (owner[i] == null && !cols[i].isTrigger && Overlap(own, cols[i]) && cols[i].Top <= centre + 1e-4f)
                         top = Math.Max(top, cols[i].Top);
                 if (top == float.MinValue) continue;
                 body.transform.position = body.transform.position + new Vector3(0, top - (own.Center.y - own.size.y / 2), 0);
