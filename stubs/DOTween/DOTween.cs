@@ -33,17 +33,22 @@ namespace DG.Tweening
         internal virtual bool TargetDestroyed => m_Target is UnityEngine.Object obj && !obj;
         internal float FullDuration => m_Delay + m_Duration * Math.Max(m_Loops, 1);
 
+        /// <summary>Counts the delay down: false while it lasts, else dt is the time past it.</summary>
+        internal bool PastDelay(ref float dt)
+        {
+            if (m_Started) return true;
+            m_Delay -= dt;
+            if (m_Delay > 0) return false;
+            dt = -m_Delay;
+            m_Started = true;
+            m_Begin?.Invoke(m_Relative);
+            return true;
+        }
+
         /// <summary>Advances by dt; true once complete.</summary>
         internal virtual bool Step(float dt)
         {
-            if (!m_Started)
-            {
-                m_Delay -= dt;
-                if (m_Delay > 0) return false;
-                dt = -m_Delay;
-                m_Started = true;
-                m_Begin(m_Relative);
-            }
+            if (!PastDelay(ref dt)) return false;
             m_Elapsed += dt;
             while (m_Duration > 0 && m_Elapsed >= m_Duration && (m_Loops < 0 || m_Done + 1 < m_Loops))
             {
@@ -111,13 +116,7 @@ namespace DG.Tweening
         /// <summary>Each item starts at its place in the sequence and gets the time past it.</summary>
         internal override bool Step(float dt)
         {
-            if (!m_Started)
-            {
-                m_Delay -= dt;
-                if (m_Delay > 0) return false;
-                dt = -m_Delay;
-                m_Started = true;
-            }
+            if (!PastDelay(ref dt)) return false;
             float prev = m_Elapsed;
             m_Elapsed += dt;
             bool done = m_Elapsed >= m_Duration;
@@ -135,7 +134,7 @@ namespace DG.Tweening
     public static class DOTween
     {
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            Make<float>(null, () => getter(), v => setter(v), endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
+            Float(null, () => getter(), v => setter(v), endValue, duration);
 
         public static Sequence Sequence()
         {
@@ -158,6 +157,9 @@ namespace DG.Tweening
             return t;
         }
 
+        internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration) =>
+            Make(target, get, set, end, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b);
+
         internal static void Kill(object target)
         {
             foreach (Tween t in TweenRunner.s_Tweens)
@@ -170,10 +172,9 @@ namespace DG.Tweening
         static Tweener Move(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
             DOTween.Make(t, get, set, end, duration, Vector3.LerpUnclamped, (a, b) => a + b);
 
-        static Tweener Scale(Transform t, int axis, float end, float duration) =>
-            DOTween.Make<float>(t, () => Axis(t.localScale, axis), v => t.localScale = WithAxis(t.localScale, axis, v), end, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b);
-
-        static float Axis(Vector3 v, int axis) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+        /// <summary>Tweens one axis of a vector value of the transform.</summary>
+        static Tweener AxisOf(Transform t, Func<Vector3> get, Action<Vector3> set, int axis, float end, float duration) =>
+            DOTween.Float(t, () => axis == 0 ? get().x : axis == 1 ? get().y : get().z, v => set(WithAxis(get(), axis, v)), end, duration);
 
         static Vector3 WithAxis(Vector3 v, int axis, float value)
         {
@@ -185,16 +186,12 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform t, Vector3 end, float duration) => Move(t, () => t.localScale, v => t.localScale = v, end, duration);
         public static Tweener DOScale(this Transform t, float end, float duration) => t.DOScale(new Vector3(end, end, end), duration);
-        public static Tweener DOScaleX(this Transform t, float end, float duration) => Scale(t, 0, end, duration);
-        public static Tweener DOScaleY(this Transform t, float end, float duration) => Scale(t, 1, end, duration);
-        public static Tweener DOScaleZ(this Transform t, float end, float duration) => Scale(t, 2, end, duration);
+        public static Tweener DOScaleX(this Transform t, float end, float duration) => AxisOf(t, () => t.localScale, v => t.localScale = v, 0, end, duration);
+        public static Tweener DOScaleY(this Transform t, float end, float duration) => AxisOf(t, () => t.localScale, v => t.localScale = v, 1, end, duration);
+        public static Tweener DOScaleZ(this Transform t, float end, float duration) => AxisOf(t, () => t.localScale, v => t.localScale = v, 2, end, duration);
         public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration) => Move(t, () => t.localPosition, v => t.localPosition = v, end, duration);
-
-        public static Tweener DOLocalMoveX(this Transform t, float end, float duration) =>
-            DOTween.Make<float>(t, () => t.localPosition.x, v => t.localPosition = WithAxis(t.localPosition, 0, v), end, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b);
-
-        public static Tweener DOLocalMoveY(this Transform t, float end, float duration) =>
-            DOTween.Make<float>(t, () => t.localPosition.y, v => t.localPosition = WithAxis(t.localPosition, 1, v), end, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b);
+        public static Tweener DOLocalMoveX(this Transform t, float end, float duration) => AxisOf(t, () => t.localPosition, v => t.localPosition = v, 0, end, duration);
+        public static Tweener DOLocalMoveY(this Transform t, float end, float duration) => AxisOf(t, () => t.localPosition, v => t.localPosition = v, 1, end, duration);
 
         public static Tweener DOColor(this Image image, Color end, float duration) =>
             DOTween.Make(image, () => image.color, v => image.color = v, end, duration, Color.LerpUnclamped, (a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a));
@@ -278,8 +275,8 @@ namespace DG.Tweening
             {
                 case DOTweenAnimationType.LocalMove: m_Tween = t.DOLocalMove(endValueV3, duration); break;
                 case DOTweenAnimationType.Scale: m_Tween = t.DOScale(endValueV3, duration); break;
-                case DOTweenAnimationType.Rotate: m_Tween = DOTween.Make<float>(t, () => Value.z, z => Value = new Vector3(Value.x, Value.y, z), endValueV3.z, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b); break;
-                default: m_Tween = DOTween.Make<float>(t, () => Value.x, a => Value = new Vector3(a, 0, 0), endValueFloat, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b); break;
+                case DOTweenAnimationType.Rotate: m_Tween = DOTween.Float(t, () => Value.z, z => Value = new Vector3(Value.x, Value.y, z), endValueV3.z, duration); break;
+                default: m_Tween = DOTween.Float(t, () => Value.x, a => Value = new Vector3(a, 0, 0), endValueFloat, duration); break;
             }
             m_Tween.SetDelay(delay).SetEase(easeType).SetLoops(loops, loopType).OnComplete(onComplete.Invoke);
         }

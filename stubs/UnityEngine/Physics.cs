@@ -36,7 +36,6 @@ namespace UnityEngine
     {
         /// <summary>The other side's rigidbody transform, else its collider's.</summary>
         public Transform transform;
-        public Collider collider;
     }
 
     public static class Physics
@@ -118,7 +117,7 @@ namespace UnityEngine
         /// <summary>The message goes to the collider's object and to its rigidbody's, if another.</summary>
         static void Tell(BoxCollider self, BoxCollider other, bool trigger, string phase)
         {
-            object arg = trigger ? other : new Collision { transform = (Body(other) ?? (Component)other).transform, collider = other };
+            object arg = trigger ? other : new Collision { transform = (Body(other) ?? (Component)other).transform };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             Engine.SendTo(self.gameObject, message, arg);
             Rigidbody body = Body(self);
