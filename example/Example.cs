@@ -2,6 +2,7 @@
 // code (only what the scripts look up or bind), loads HomeScene and plays an input script, printing
 // what a player would see.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -14,7 +15,7 @@ using UnityEngine.UI;
 
 public static class Example
 {
-    static readonly System.Collections.Generic.List<GameObject> s_HitObjects = new System.Collections.Generic.List<GameObject>();
+    static readonly List<GameObject> s_HitObjects = new List<GameObject>();
     static Ball s_Ball;
 
     public static int Main(string[] args)
