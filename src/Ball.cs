@@ -176,20 +176,23 @@ public class Ball : MonoBehaviour
         m_Effect.transform.position = transform.position;
         m_Shadow.position = new Vector3(transform.position.x, 0.01f, transform.position.z + 0.025f);
         // The shadow shrinks as the ball rises: at y = 0.1 its scale is 0.25; at y = 0.35 and
-        // above it would be zero or negative.
-        m_Shadow.localScale = new Vector3(0.35f - transform.position.y, 0.35f - transform.position.y, 0.35f - transform.position.y);
+        // above it is zero.
+        m_Shadow.localScale = Vector3.one * Mathf.Max(0, 0.35f - transform.position.y);
     }
 
     /// <summary>
-    /// Adds 0.15 every 10 seconds, capped at 6, so from 3 the cap is reached after 20 steps, about
-    /// 200 seconds.
+    /// Adds 0.15 every 10 seconds, not while paused, capped at 6, so from 3 the cap is reached
+    /// after 20 steps, about 200 seconds of play.
     /// </summary>
     IEnumerator AddSpeed()
     {
         while (true)
         {
             yield return new WaitForSeconds(10);
-            m_NowSpeed += 0.15f;
+            if (!m_StopGame)
+            {
+                m_NowSpeed += 0.15f;
+            }
             if (m_NowSpeed >= 6)
             {
                 m_NowSpeed = 6;
@@ -377,13 +380,15 @@ public class Ball : MonoBehaviour
         {
             m_Duns++;
             m_HuDun.Show();
-            // Shield time stacks: each pickup adds ten seconds.
+            // Shield time stacks: each pickup adds ten seconds, counted down by the one countdown
+            // that runs while any protection is left.
+            if (m_NoDeathTime <= 0)
+            {
+                StartCoroutine(ChangeNoDeathTime());
+            }
             m_NoDeathTime += 10;
 
             col.transform.parent.gameObject.SetActive(false);
-
-            // Each pickup starts another countdown coroutine.
-            StartCoroutine(ChangeNoDeathTime());
 
             AudioController.GetInstance().PlaySound("prop");
 
@@ -519,7 +524,7 @@ public class Ball : MonoBehaviour
 
         SetTrack(index);
 
-        for (int i = 0; i < m_Follow.childCount; i++)
+        for (int i = m_Follow.childCount - 1; i >= 0; i--)
         {
             Transform obj = m_Follow.GetChild(i);
             if (obj.tag == "Coin")

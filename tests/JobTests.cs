@@ -134,6 +134,9 @@ public class JobTests
         Assert.Equal(140 / 720f, ball.transform.position.x, 3);
         Play.Do("touch 600", "wait 0.1");
         Assert.Equal(140 / 720f, ball.transform.position.x, 3);
+        // No speed step is taken while paused.
+        Play.Do("release", "click Pause", "wait 10", "click Continue", "wait 0.1");
+        Assert.Equal(3.15f, body.velocity.z, 3);
     }
 
     [Fact]
@@ -189,6 +192,9 @@ public class JobTests
         Assert.True(Play.Shown("HideEffect(Clone)"));
         Play.Do("wait 1");
         Assert.True(ball.gameObject.activeSelf);
+        // Stacked protection still runs down one second a second.
+        Play.Do("wait 5");
+        Assert.InRange(ball.GetNoDeathTime(), 13, 15);
     }
 
     [Fact]

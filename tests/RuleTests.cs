@@ -61,6 +61,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void UnlockTipsShownAgainMidSlideEndWhereTheyBegan()
+    {
+        Play.Game();
+        UIUnlockTips tips = Play.Find<UIUnlockTips>();
+        float y = tips.transform.localPosition.y;
+        tips.Show("Ball3");
+        Play.Do("wait 0.25");
+        tips.Show("Ball4");
+        Play.Do("wait 4.1");
+        Assert.Equal(y, tips.transform.localPosition.y, 3);
+    }
+
+    [Fact]
     public void TheReviveIsOfferedOnlyOnce()
     {
         Ball ball = Play.Game();

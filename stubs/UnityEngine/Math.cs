@@ -52,6 +52,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Clamp01(float f) => Math.Clamp(f, 0, 1);
     }
 
