@@ -23,10 +23,10 @@ namespace DG.Tweening
         internal Ease m_Ease = Ease.OutQuad;
         internal int m_Loops = 1, m_Done;
         internal LoopType m_LoopType;
-        internal bool m_Relative, m_AutoKill = true, m_Started, m_Complete, m_Killed;
+        internal bool m_AutoKill = true, m_Started, m_Complete, m_Killed;
         internal TweenCallback m_OnComplete;
         /// <summary>Takes the start value, when the tween starts after its delay.</summary>
-        internal Action<bool> m_Begin;
+        internal Action m_Begin;
         internal Action<float> m_Apply;
 
         internal virtual bool Holds(object target) => m_Target == target;
@@ -41,7 +41,7 @@ namespace DG.Tweening
             if (m_Delay > 0) return false;
             dt = -m_Delay;
             m_Started = true;
-            m_Begin?.Invoke(m_Relative);
+            m_Begin?.Invoke();
             return true;
         }
 
@@ -143,22 +143,18 @@ namespace DG.Tweening
             return s;
         }
 
-        internal static Tweener Make<T>(object target, Func<T> get, Action<T> set, T end, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+        internal static Tweener Make<T>(object target, Func<T> get, Action<T> set, T end, float duration, Func<T, T, float, T> lerp)
         {
             Tweener t = new Tweener { m_Target = target, m_Duration = duration };
-            T from = default(T), to = end;
-            t.m_Begin = relative =>
-            {
-                from = get();
-                to = relative ? add(from, end) : end;
-            };
-            t.m_Apply = k => set(lerp(from, to, k));
+            T from = default(T);
+            t.m_Begin = () => from = get();
+            t.m_Apply = k => set(lerp(from, end, k));
             TweenRunner.Add(t);
             return t;
         }
 
         internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration) =>
-            Make(target, get, set, end, duration, (a, b, k) => a + (b - a) * k, (a, b) => a + b);
+            Make(target, get, set, end, duration, (a, b, k) => a + (b - a) * k);
 
         internal static void Kill(object target)
         {
@@ -170,7 +166,7 @@ namespace DG.Tweening
     public static class ShortcutExtensions
     {
         static Tweener Move(Transform t, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration) =>
-            DOTween.Make(t, get, set, end, duration, Vector3.LerpUnclamped, (a, b) => a + b);
+            DOTween.Make(t, get, set, end, duration, Vector3.LerpUnclamped);
 
         /// <summary>Tweens one axis of a vector value of the transform.</summary>
         static Tweener AxisOf(Transform t, Func<Vector3> get, Action<Vector3> set, int axis, float end, float duration) =>
@@ -194,7 +190,7 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveY(this Transform t, float end, float duration) => AxisOf(t, () => t.localPosition, v => t.localPosition = v, 1, end, duration);
 
         public static Tweener DOColor(this Image image, Color end, float duration) =>
-            DOTween.Make(image, () => image.color, v => image.color = v, end, duration, Color.LerpUnclamped, (a, b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a));
+            DOTween.Make(image, () => image.color, v => image.color = v, end, duration, Color.LerpUnclamped);
 
         /// <summary>Kills the tweens on this target, and the sequences holding them.</summary>
         public static void DOKill(this Transform t) => DOTween.Kill(t);
@@ -205,7 +201,6 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.m_Ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.m_Loops = loops; t.m_LoopType = loopType; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.m_Delay = delay; return t; }
-        public static T SetRelative<T>(this T t) where T : Tween { t.m_Relative = true; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween { t.m_AutoKill = autoKill; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.m_OnComplete = action; return t; }
     }
